@@ -1,0 +1,35 @@
+using System;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.Web.UI;
+using System.Web.UI.Design;
+
+namespace FenleZa
+{
+	public class DirectoryUrlEditor : UrlEditor
+	{
+		public override object EditValue(ITypeDescriptorContext context,
+			IServiceProvider provider, object value)
+		{
+			string cborig = (string)base.EditValue(context, provider, value);
+			
+			string tstCbOrig = cborig;
+			string[] coK = tstCbOrig.Split('/');
+			cborig = "";
+			for (int j = 0; j < coK.Length - 1; j++)
+			{
+				cborig += coK[j];
+				cborig += "/";
+			}
+
+			return cborig;
+		}
+
+		protected override string Caption 
+		{
+			get { return "Select the directory where the FenleZa folder is located.."; }
+		}
+	}
+
+	
+}

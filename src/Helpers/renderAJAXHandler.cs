@@ -8,7 +8,7 @@ namespace FenleZa.Helpers
 	{
 		public static void SafeWrite(string x, HttpResponse r, HttpServerUtility c)
 		{
-			x = x.Replace("<", "&lt").Replace(">", "&gt;");
+			x = x.Replace("<", "&lt;").Replace(">", "&gt;");
 			r.Write(x);
 		}
 
@@ -115,7 +115,7 @@ namespace FenleZa.Helpers
 
 			if (useScript)
 			{
-				SafeWrite("<html><head></head><body>", r, s);
+				r.Write("<html><head></head><body>");
 				r.ContentType = "text/html";
 			}
 			else
@@ -419,8 +419,8 @@ namespace FenleZa.Helpers
 
 			if (useScript)
 			{
-				SafeWrite("<script type=\"text/javascript\">window.parent.livespell.ajax.pickupIframe(document.body.innerHTML);</script>", r, s);
-				SafeWrite("</body></html>", r, s);
+				r.Write("<script type=\"text/javascript\">window.parent.livespell.ajax.pickupIframe(document.body.innerHTML);</script>");
+				r.Write("</body></html>");
 			}
 		}
 	}

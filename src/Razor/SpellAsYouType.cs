@@ -40,7 +40,7 @@ private ContentMenuClickType MouseButton;
 				st +=id + ".RightClickOnly = false;";
 			if (DictionaryLanguage != "English (International)")
 				st +=id + ".Language = '" + HttpUtility.HtmlEncode(DictionaryLanguage)  + "';";
-			if(AddWordsToDictionary != AddToDicType.None)
+			if(AddWordsToDictionary != Base.AddToDicType.None)
 				st +=id + ".AddWordsToDictionary = '" + AddWordsToDictionary.ToString().ToUpper() + "';";
 			if (UserInterfaceLanguage != "en")
 				st +=id + ".UserInterfaceLanguage = '" + HttpUtility.HtmlEncode(UserInterfaceLanguage)  + "';";

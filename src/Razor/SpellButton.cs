@@ -31,19 +31,12 @@ public string RollOverImage = "";
 
 
 		/// <summary>
-		/// Reads the private "writer" field of HtmlTextWriter by reflection to get the text
-		/// rendered so far. This depends on that field existing and holding a StringWriter.
+		/// Reads the text rendered so far from the writer's public InnerWriter, the StringWriter
+		/// that drawButton created it over, on both .NET and Mono.
 		/// </summary>
 		private string GetString(HtmlTextWriter writer)
 		{
-			BindingFlags bflags = BindingFlags.Default;
-			bflags = bflags | BindingFlags.NonPublic;
-			bflags = bflags | BindingFlags.Instance;
-			bflags = bflags | BindingFlags.FlattenHierarchy;
-			bflags = bflags | BindingFlags.Public;
-
-			FieldInfo fi = writer.GetType().GetField("writer", bflags);
-		    StringWriter sw = (StringWriter)fi.GetValue(writer);
+		    StringWriter sw = (StringWriter)writer.InnerWriter;
 			StringBuilder sb = sw.GetStringBuilder();
 			return sb.ToString();
 		}
@@ -68,7 +61,7 @@ public string RollOverImage = "";
 				st +=id + ".BypassAuthentication = true;";
 			if (DictionaryLanguage != "English (International)")
 				st +=id + ".Language = '" + HttpUtility.HtmlEncode(DictionaryLanguage)  + "';";
-			if(AddWordsToDictionary != AddToDicType.None)
+			if(AddWordsToDictionary != Base.AddToDicType.None)
 				st +=id + ".AddWordsToDictionary = '" + AddWordsToDictionary.ToString().ToUpper() + "';";
 			if (UserInterfaceLanguage != "en")
 				st +=id + ".UserInterfaceLanguage = '" + HttpUtility.HtmlEncode(UserInterfaceLanguage)  + "';";
@@ -181,8 +174,8 @@ public string RollOverImage = "";
 				{
 					// Both handlers are added only when a hover image exists; otherwise the image
 					// stays fixed.
-					writer.AddAttribute(HtmlTextWriterAttribute.Onmouseover,"this.src='" + overimagesrc + "'");										
-					writer.AddAttribute(HtmlTextWriterAttribute.Onmouseout,"this.src='" + orgimagesrc + "'");										
+					writer.AddAttribute("onmouseover","this.src='" + overimagesrc + "'");										
+					writer.AddAttribute("onmouseout","this.src='" + orgimagesrc + "'");										
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Img);
 				writer.RenderEndTag();

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" %><% FenleZa.Helpers.renderAJAXHandler.process(Context); %>

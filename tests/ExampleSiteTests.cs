@@ -39,8 +39,16 @@ namespace FenleZa.Tests
 			Assert.Contains("FenleZa__Check.UniqueIDNetPostBack = 'Check';", page);
 			Assert.Contains("onclick=\"try{FenleZa__Check.CheckInWindow();}catch(e){}\"", page);
 			Assert.Contains("FenleZa__Automator.Fields = 'Title';FenleZa__Automator.ActivateAsYouTypeOnLoad();", page);
-			Assert.Contains("new FenleZa.Html.SpellButton", File.ReadAllText(Path.Combine(site.Dir, "Razor.aspx")));
-			Assert.Contains(".CheckInWindow();", site.Host.Get("Razor.aspx"));
+		}
+
+		[Fact]
+		public void RazorPageShowsTheHelpersOutput()
+		{
+			string page = site.Host.Get("Razor.aspx");
+			Assert.Contains("<script type='text/javascript' src='FenleZaInclude/include.js'></script>", page);
+			Assert.Contains(".Fields = 'Story';", page);
+			Assert.Contains(".ActivateAsYouTypeOnLoad();", page);
+			Assert.Contains("<input type=\"button\" value=\"Spell Check\"", page);
 		}
 
 		[Fact]

@@ -47,17 +47,17 @@ namespace FenleZa.Tests
 		[Fact]
 		public void SuggestionCommandsAnswerWithSuggestionsAndDictionaries()
 		{
-			Assert.Equal("WINSETUP\u0005\u0005TF\u0005-\u0001S\u0005\u0001house\u0002has\u0002his\u0005English (International)", Ask("WINSETUP", "house\u0001hosue"));
-			Assert.Equal("WINSUGGEST\u0005\u0005house\u0002has\u0002his\u0001the\u0002ten\u0002tie", Ask("WINSUGGEST", "hosue\u0001teh"));
+			Assert.Equal("WINSETUP\u0005\u0005TF\u0005-\u0001S\u0005\u0001house\u0002ho sue\u0002has\u0002hes\u0005English (International)", Ask("WINSETUP", "house\u0001hosue"));
+			Assert.Equal("WINSUGGEST\u0005\u0005house\u0002ho sue\u0002has\u0002hes\u0001the\u0002tea\u0002ten", Ask("WINSUGGEST", "hosue\u0001teh"));
 			Assert.Equal("CTXSUGGEST\u0005\u0005be leave\u0002believe\u0005English (International)", Ask("CTXSUGGEST", "beleave", "&note=ADDLANGS"));
-			Assert.Equal("RAWSPELL\u0005\u0005hosue\u0005F\u0005house\u0002has\u0002his\u0005S", Ask("RAWSPELL", "hosue"));
+			Assert.Equal("RAWSPELL\u0005\u0005hosue\u0005F\u0005house\u0002ho sue\u0002has\u0002hes\u0005S", Ask("RAWSPELL", "hosue"));
 			Assert.Equal("RAWSPELL\u0005\u0005house\u0005T\u0005house\u0005", Ask("RAWSPELL", "house"));
 		}
 
 		[Fact]
 		public void ApiSpellGivesSuggestionsUnlessNoSuggest()
 		{
-			Assert.Equal("APISPELL\u0005\u0005TF\u0005\u0001S\u0005\u0001house\u0002has\u0002his\u0005house\u0001hosue", Ask("APISPELL", "house\u0001hosue"));
+			Assert.Equal("APISPELL\u0005\u0005TF\u0005\u0001S\u0005\u0001house\u0002ho sue\u0002has\u0002hes\u0005house\u0001hosue", Ask("APISPELL", "house\u0001hosue"));
 			Assert.Equal("APISPELLARRAY\u0005\u0005TF\u0005\u0001S\u0005\u0001\u0005house\u0001hosue", Ask("APISPELLARRAY", "house\u0001hosue", "&note=NOSUGGEST"));
 		}
 

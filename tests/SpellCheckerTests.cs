@@ -115,8 +115,12 @@ namespace FenleZa.Tests
 		[Fact]
 		public void FindsSoundAlikeSuggestions()
 		{
+			SpellChecker c = Engine();
 			// "believe" is two edits from "beleave": only the phonetic keys find it.
-			Assert.Contains("believe", Engine().Suggestions("beleave"));
+			Assert.Contains("believe", c.Suggestions("beleave"));
+			// Accented letters count as their plain ones.
+			c.AddCustomDictionaryFromArray(new[] { "Ñandú" });
+			Assert.Contains("Ñandú", c.Suggestions("nandu"));
 		}
 
 		[Fact]

@@ -3,7 +3,7 @@
 <script runat="server">
 	void Done(object sender, EventArgs e)
 	{
-		Message.Text = "Spell check complete.";
+		Message.Text = "Spell check complete. Words left: " + Server.HtmlEncode((string)((CommandEventArgs)e).CommandArgument);
 	}
 </script>
 <!DOCTYPE html>

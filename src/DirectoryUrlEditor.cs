@@ -12,6 +12,8 @@ namespace FenleZa
 			IServiceProvider provider, object value)
 		{
 			string cborig = (string)base.EditValue(context, provider, value);
+			// On cancel the editor hands back the value itself, which is kept as it is.
+			if ((object)cborig == value) return value;
 			
 			string tstCbOrig = cborig;
 			string[] coK = tstCbOrig.Split('/');

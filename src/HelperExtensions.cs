@@ -94,7 +94,7 @@ namespace FenleZa
         [
         Category(" FenleZa"),
         Description("Where to save words when a user uses the 'adds to the dictionary' feature.  'User' saves locally in the user's browser cache.  'Server' saves centrally on your server and affects all other users.  'None' disables the feature."),
-        DefaultValue(true)
+        DefaultValue(AddToDicType.User)
         ]
         public AddToDicType AddWordsToDictionary
         {

@@ -146,7 +146,7 @@ namespace FenleZa
 		/// </summary>
 		[Description("Where to save words when a user uses the 'adds to the dictionary' feature.  'User' saves locally in the user's browser cache.  'Server' saves centrally on your server and affects all other users.  'None' disables the feature."),
         Category(" FenleZa"),
-        DefaultValue(true)]
+        DefaultValue(AddToDicType.User)]
         public AddToDicType AddWordsToDictionary
 		{
 			get{return m_AddWordsToDictionary;}
@@ -607,9 +607,7 @@ namespace FenleZa
 			{	
 				writer.AddAttribute(HtmlTextWriterAttribute.Type,"button");
 				writer.AddAttribute(HtmlTextWriterAttribute.Value,htmlencode(this.Text));
-				// The Button form takes its class from CSSTheme, while Link and ImageButton use
-				// CssClass.
-				writer.AddAttribute(HtmlTextWriterAttribute.Class,htmlencode(this.CSSTheme));
+				writer.AddAttribute(HtmlTextWriterAttribute.Class,htmlencode(this.CssClass));
 				writer.AddAttribute(HtmlTextWriterAttribute.Style,htmlencode(this.Style.Value));
 				if((ToolTip??"").Length>0){writer.AddAttribute("ToolTip",htmlencode(ToolTip));}
 				
@@ -744,9 +742,9 @@ namespace FenleZa
 		protected void OnSpellCheckCompleteEvent(string str_eventData)
 		{
 		   // Handlers are kept in the control's Events list under a static key and are invoked
-		   // with a plain EventArgs.
+		   // with CommandEventArgs whose CommandArgument is the posted exception list.
 		   SpellCheckCompleteEventHandler handler = (SpellCheckCompleteEventHandler) Events[m_SpellCheckCompleteEvent];
-		   if (handler != null) handler(this, new System.EventArgs());
+		   if (handler != null) handler(this, new CommandEventArgs("SpellCheckComplete", str_eventData));
 		}
 
 		/// <summary>

@@ -267,14 +267,14 @@ namespace FenleZa
         {
 
 
-            System.Text.RegularExpressions.Regex regExp = new System.Text.RegularExpressions.Regex("(\\&amp\\;[a-zA-Z0-9]{1,6}\\;)|(\\&[a-zA-Z0-9]{1,6}\\;)|([a-zA-Z0-9._-]+@[a-zA-Z0-9.-]+\\.[a-zA-Z]{2,4})|(<\\/?\\w+[^>]*>)|([a-zA-Z]{2,5}:\\/\\/[^\\s]*)|(www\\.[^\\s]+[\\.][a-zA-Z-]{2,4})|([\\w'`¥íë^x81-\\xFF]+)|([^\\s]+[\\.][a-zA-Z-]{2,4})|([\\w]+)", System.Text.RegularExpressions.RegexOptions.Compiled | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            System.Text.RegularExpressions.Regex regExp = new System.Text.RegularExpressions.Regex("(\\&amp\\;[a-zA-Z0-9]{1,6}\\;)|(\\&[a-zA-Z0-9]{1,6}\\;)|([a-zA-Z0-9._-]+@[a-zA-Z0-9.-]+\\.[a-zA-Z]{2,4})|(<\\/?\\w+[^>]*>)|([a-zA-Z]{2,5}:\\/\\/[^\\s]*)|(www\\.[^\\s]+[\\.][a-zA-Z-]{2,4})|([\\w'`¥íë\\x81-\\xFF]+)|([^\\s]+[\\.][a-zA-Z-]{2,4})|([\\w]+)", System.Text.RegularExpressions.RegexOptions.Compiled | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
             String[] bits = regExp.Split(phrase);
             return bits;
         }
         private bool isWord(String str)
         {
-            return System.Text.RegularExpressions.Regex.IsMatch(str, "^([\\w'`¥íë^x81-\\xFF]+)$$");
+            return System.Text.RegularExpressions.Regex.IsMatch(str, "^([\\w'`¥íë\\x81-\\xFF]+)$$");
         }
         private bool is_s_case(String w)
         {
@@ -456,11 +456,14 @@ namespace FenleZa
                     if (fork != word[0].ToString())
                     {
                         if (cacheId == "") outWholeDict.Append(sep2);
-                        String[] possarray = new String[howmany];
-                        if (!G_DictArray.ContainsKey(cacheId)) G_DictArray.Add(cacheId, new Dictionary<int, String[]>());
-                        Array.Copy(wordList, loop - howmany, possarray, 0, howmany);
-                        if (G_DictArray[cacheId].ContainsKey(DicIndex(fork[0]))) G_DictArray[cacheId].Remove(DicIndex(fork[0]));
-                        G_DictArray[cacheId].Add(DicIndex(fork[0]), possarray);
+                        else
+                        {
+                            String[] possarray = new String[howmany];
+                            if (!G_DictArray.ContainsKey(cacheId)) G_DictArray.Add(cacheId, new Dictionary<int, String[]>());
+                            Array.Copy(wordList, loop - howmany, possarray, 0, howmany);
+                            if (G_DictArray[cacheId].ContainsKey(DicIndex(fork[0]))) G_DictArray[cacheId].Remove(DicIndex(fork[0]));
+                            G_DictArray[cacheId].Add(DicIndex(fork[0]), possarray);
+                        }
                         howmany = 0;
                     }
                 }
@@ -1002,7 +1005,8 @@ namespace FenleZa
                             {
                                 String[] Words = kvp.Value[int_index];
 
-                                int x = Array.BinarySearch(Words, word, new RawAsciiComparerNoCase());
+                                // The bucket is sorted ordinally, not in this comparer's order, so it is scanned.
+                                int x = Array.FindIndex(Words, w => new RawAsciiComparerNoCase().Compare(w, word) == 0);
                                 if (x > -1)
                                 {
                                     SimpleSpellCache_UNCASED[word.ToLower()] = true;

@@ -393,7 +393,7 @@ namespace FenleZa
 			}
 			// The key is built from InstallationPath exactly as given, so "/x" and "/x/" produce
 			// different keys.
-			if (page.ClientScript.IsStartupScriptRegistered("FENLEZA_INIT_" + InstallationPath))
+			if (page.ClientScript.IsClientScriptIncludeRegistered("FENLEZA_INIT_" + InstallationPath))
 			{
 				return true;
 			}

@@ -145,7 +145,7 @@ namespace FenleZa
 			}
 		}
 
-		[DefaultValue(true),
+		[DefaultValue(AddToDicType.None),
 		Description("Where to save words when a user uses the 'adds to the dictionary' feature.  'User' saves locally in the user's browser cache.  'Server' saves centrally on your server and affects all other users.  'None' disables the feature."),
 		Category(" FenleZa")]	
 		public AddToDicType AddWordsToDictionary 
@@ -424,6 +424,12 @@ namespace FenleZa
 
 		}
 
+
+		// TextBox's own collection refuses child controls; Render adds a literal to this one.
+		protected override ControlCollection CreateControlCollection()
+		{
+			return new ControlCollection(this);
+		}
 
 		protected override void Render(HtmlTextWriter writer) 
 		{

@@ -56,11 +56,11 @@ namespace FenleZa.Tests
 		{
 			string page = site.Host.Get("Default.aspx");
 			Assert.DoesNotContain("Spell check complete.", page);
-			string form = "__EVENTTARGET=Check&__EVENTARGUMENT=&Story=&Letter=&Title=";
+			string form = "__EVENTTARGET=Check&__EVENTARGUMENT=thier%3Brievr&Story=&Letter=&Title=";
 			foreach (string field in new[] { "__VIEWSTATE", "__EVENTVALIDATION" })
 				form += "&" + field + "=" + HttpUtility.UrlEncode(Regex.Match(page, "id=\"" + field + "\" value=\"([^\"]*)\"").Groups[1].Value);
 
-			Assert.Contains("<span id=\"Message\">Spell check complete.</span>", site.Host.Get("Default.aspx", "", form));
+			Assert.Contains("<span id=\"Message\">Spell check complete. Words left: thier;rievr</span>", site.Host.Get("Default.aspx", "", form));
 		}
 
 		[Fact]

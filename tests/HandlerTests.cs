@@ -7,14 +7,15 @@ namespace FenleZa.Tests
 	public class HandlerSites
 	{
 		// Two copies of the FenleZaInclude folder: one as shipped, one whose site turns on the
-		// central dictionary.
+		// central dictionary in a file of its own.
 		public readonly SiteHost Plain = SiteHost.Start(Repo.Copy("FenleZaInclude"));
 		public readonly string CentralDir = Repo.Copy("FenleZaInclude");
 		public readonly SiteHost Central;
 
 		public HandlerSites()
 		{
-			File.WriteAllText(Path.Combine(CentralDir, "Web.config"), "<configuration><appSettings><add key=\"fenleza_usecentraldictionary\" value=\"true\" /></appSettings></configuration>");
+			File.WriteAllText(Path.Combine(CentralDir, "Web.config"), "<configuration><appSettings><add key=\"fenleza_usecentraldictionary\" value=\"true\" /><add key=\"fenleza_centraldictionaryfile\" value=\"central.txt\" /></appSettings></configuration>");
+			File.WriteAllText(Path.Combine(CentralDir, "FenleZaInclude/dictionaries/central.txt"), "");
 			Central = SiteHost.Start(CentralDir);
 		}
 	}
@@ -80,7 +81,7 @@ namespace FenleZa.Tests
 
 			Assert.Equal("CTXSPELL\u0005\u0005F\u0005S", Ask(sites.Central, "CTXSPELL", "quokka"));
 			Assert.Contains("quokka saved to", Ask(sites.Central, "SAVEWORD", "quokka"));
-			Assert.EndsWith("quokka", File.ReadAllText(Path.Combine(sites.CentralDir, "FenleZaInclude/dictionaries/custom.txt")).Trim());
+			Assert.EndsWith("quokka", File.ReadAllText(Path.Combine(sites.CentralDir, "FenleZaInclude/dictionaries/central.txt")).Trim());
 			Assert.Equal("CTXSPELL\u0005\u0005T\u0005-", Ask(sites.Central, "CTXSPELL", "quokka"));
 		}
 

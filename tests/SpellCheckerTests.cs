@@ -70,16 +70,18 @@ namespace FenleZa.Tests
 		[Fact]
 		public void LoadsBuiltAndCustomDictionaries()
 		{
-			string text = new SpellChecker().BuildDictionary(new[] { "zebra", "quartz", "Zurich", "zeppelin" });
+			SpellChecker c = new SpellChecker();
+			c.DictionaryPath = dictionaries;
+			// Building the .dic text loads none of its words.
+			string text = c.BuildDictionary(new[] { "zebra", "quartz", "Zurich", "zeppelin" });
 			File.WriteAllText(Path.Combine(dictionaries, "Tiny Test.dic"), text, System.Text.Encoding.GetEncoding("ISO-8859-1"));
 			File.WriteAllText(Path.Combine(dictionaries, "_Hidden.dic"), text);
 			File.WriteAllText(Path.Combine(dictionaries, ".Dot.dic"), text);
 			File.WriteAllText(Path.Combine(dictionaries, "..", "Outside.dic"), text);
 
-			SpellChecker c = new SpellChecker();
-			c.DictionaryPath = dictionaries;
 			c.LoadDictionary("../Outside");
 			Assert.False(c.SpellCheckWord("zebra"));
+			Assert.False(c.SpellCheckWord("quartz"));
 			c.LoadDictionary("Tiny Test");
 			Assert.True(c.SpellCheckWord("zeppelin"));
 			Assert.True(c.SpellCheckWord("Zurich"));
@@ -110,6 +112,7 @@ namespace FenleZa.Tests
 			SpellChecker c = Engine();
 			Assert.Equal("the house is big, my friend", c.DidYouMean("the hosue is big, my frend"));
 			Assert.Equal("", c.DidYouMean("the house is big"));
+			Assert.Equal("is it a house?", c.DidYouMean("is it a hosue?"));
 		}
 
 		[Fact]

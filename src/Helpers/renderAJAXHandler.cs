@@ -81,7 +81,7 @@ namespace FenleZa.Helpers
 			c.IgnoreAllCaps = false;
 			c.IgnoreNumeric = false;
 			c.CaseSensitive = true;
-			c.LoadCustomDictionary("custom.txt");
+			c.LoadCustomDictionary(centralDictionaryFile);
 			c.LoadCustomBannedWords("language-rules/banned-words.txt");
 			c.LoadEnforcedCorrections("language-rules/enforced-corrections.txt");
 			c.LoadCommonTypos("language-rules/common-mistakes.txt");

@@ -11,7 +11,7 @@ namespace FenleZa.Razor
 public class SpellAsYouType : SpellBase
 {
 
-private ContentMenuClickType MouseButton;
+public ContentMenuClickType MouseButton;
 
 		public string getHtml()
 		{

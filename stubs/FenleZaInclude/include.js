@@ -123,6 +123,7 @@
 				if (parts[2].charAt(i) != 'F') return;
 				rows++;
 				var row = dialog.appendChild(document.createElement('div'));
+				row.word = word;
 				row.appendChild(document.createElement('span')).textContent = word + ': ';
 				(suggestions[i] ? suggestions[i].split(X) : []).forEach(function (s) {
 					row.appendChild(button(s, function () {
@@ -136,8 +137,9 @@
 			});
 			if (!rows) dialog.appendChild(document.createElement('div')).textContent = 'No spelling errors.';
 			dialog.appendChild(button('Close', function () {
+				var left = [].filter.call(dialog.childNodes, function (n) { return n.word; }).map(function (n) { return n.word; });
 				dialog.parentNode.removeChild(dialog);
-				if (inst.UniqueIDNetPostBack && window.__doPostBack) __doPostBack(inst.UniqueIDNetPostBack, '');
+				if (inst.UniqueIDNetPostBack && window.__doPostBack) __doPostBack(inst.UniqueIDNetPostBack, left.join(';'));
 			}));
 			document.body.appendChild(dialog);
 		});

@@ -74,7 +74,9 @@ namespace FenleZa.Razor.Base
 	
 		private string GetRandomHexNumber(int digits)
 		{
-			string rets = String.Format("{0:X6}", random.Next(0x1000000));
+			string rets = "";
+			lock (random)
+				for (int i = 0; i < digits; i++) rets += random.Next(16).ToString("X");
 			return rets;
 		}
 

@@ -999,6 +999,7 @@ namespace FenleZa
                     if (IgnoreCase)
                     {
                         int[] ints = { DicIndex(word.ToUpper()[0]),  DicIndex(word.ToLower()[0]) };
+                        RawAsciiComparerNoCase noCase = new RawAsciiComparerNoCase();
                         foreach (int int_index in ints)
                         {
                             if (kvp.Value.ContainsKey(int_index))
@@ -1006,7 +1007,7 @@ namespace FenleZa
                                 String[] Words = kvp.Value[int_index];
 
                                 // The bucket is sorted ordinally, not in this comparer's order, so it is scanned.
-                                int x = Array.FindIndex(Words, w => new RawAsciiComparerNoCase().Compare(w, word) == 0);
+                                int x = Array.FindIndex(Words, w => noCase.Compare(w, word) == 0);
                                 if (x > -1)
                                 {
                                     SimpleSpellCache_UNCASED[word.ToLower()] = true;

@@ -68,21 +68,21 @@ namespace FenleZa
         {
             String[] Tokens = TokenizeString(phrase);
             bool WordFail = false;
-            for (int S = 0; S < Tokens.Length; S++)
+            for (int i = 0; i < Tokens.Length; i++)
             {
-                String BB = Tokens[S];
-                if (isWord(BB)&& !SpellCheckWord(BB) )
+                String token = Tokens[i];
+                if (isWord(token)&& !SpellCheckWord(token) )
                 {
-                    String[] suggs = Suggestions(BB);
+                    String[] suggs = Suggestions(token);
                     if (suggs.Length > 0)
                     {
-                        Tokens[S] = suggs[0];
+                        Tokens[i] = suggs[0];
                         WordFail = true;
                     }
                     else
                     {
                         WordFail = true;
-                        Tokens[S] = "";
+                        Tokens[i] = "";
                     }
                 }
 
@@ -115,10 +115,10 @@ namespace FenleZa
                 foreach (int Index in ints)
                 {
                     if (!kvp.Value.ContainsKey(Index)) continue;
-                    int W = Array.BinarySearch(kvp.Value[Index], word, new System.Collections.CaseInsensitiveComparer());
-                    if(W > -1)
+                    int found = Array.BinarySearch(kvp.Value[Index], word, new System.Collections.CaseInsensitiveComparer());
+                    if(found > -1)
                     {
-                        correctCase = kvp.Value[Index][W];
+                        correctCase = kvp.Value[Index][found];
                         break;
                     }
                 }
@@ -135,7 +135,7 @@ namespace FenleZa
         {
             if (word == tryword) return -10;
             // True when exactly one of the two words starts with a capital.
-            bool OneIsCapitalKindOf = !((word.ToUpper()[0] == word[0]) == (tryword.ToUpper()[0] == tryword[0]));
+            bool oneIsCapital = !((word.ToUpper()[0] == word[0]) == (tryword.ToUpper()[0] == tryword[0]));
             String w1 = word.ToLower();
             String w2 = tryword.ToLower();
             if (w1 == w2) return 0.5;
@@ -168,7 +168,7 @@ namespace FenleZa
             int len = w2.Length;
             // Penalty for a capitalisation mismatch grows with candidate length. A 7-letter
             // candidate gets 1 + 0.15 + 0.25 + 0.25 + 0.1 = 1.75.
-            if (OneIsCapitalKindOf)
+            if (oneIsCapital)
             {
                 Levs += 1;
                 if (len > 3) Levs += 0.15;
@@ -183,17 +183,17 @@ namespace FenleZa
             {
                 String[] spaceBits = w2.Split(' ');
                 Levs += spaceBits.Length - 1;
-                foreach (String bob in spaceBits)
+                foreach (String piece in spaceBits)
                 {
-                    if (stripVowels(bob) == bob)
+                    if (stripVowels(piece) == piece)
                     {
                         Levs += 1.5;
-                        if (bob.Length == 1) Levs += 1;
+                        if (piece.Length == 1) Levs += 1;
                     }
-                    if (bob.Length == 1) Levs += 1.5;
-                    if (bob.Length < 2) Levs += 1.0;
-                    if (bob.Length < 3) Levs += 0.6;
-                    if (bob.Length < 4) Levs += 0.4;
+                    if (piece.Length == 1) Levs += 1.5;
+                    if (piece.Length < 2) Levs += 1.0;
+                    if (piece.Length < 3) Levs += 0.6;
+                    if (piece.Length < 4) Levs += 0.4;
                 }
             }
 
@@ -269,8 +269,7 @@ namespace FenleZa
 
             System.Text.RegularExpressions.Regex regExp = new System.Text.RegularExpressions.Regex("(\\&amp\\;[a-zA-Z0-9]{1,6}\\;)|(\\&[a-zA-Z0-9]{1,6}\\;)|([a-zA-Z0-9._-]+@[a-zA-Z0-9.-]+\\.[a-zA-Z]{2,4})|(<\\/?\\w+[^>]*>)|([a-zA-Z]{2,5}:\\/\\/[^\\s]*)|(www\\.[^\\s]+[\\.][a-zA-Z-]{2,4})|([\\w'`¥íë\\x81-\\xFF]+)|([^\\s]+[\\.][a-zA-Z-]{2,4})|([\\w]+)", System.Text.RegularExpressions.RegexOptions.Compiled | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
-            String[] bits = regExp.Split(phrase);
-            return bits;
+            return regExp.Split(phrase);
         }
         private bool isWord(String str)
         {
@@ -407,9 +406,7 @@ namespace FenleZa
             String suggest = CorrectCase(word, false);
             if (suggest != "" && suggest != null)
             {          
-                String[] o = new String[] { suggest };
-                
-                return o;
+                return new String[] { suggest };
             }
 
             String[] MetaPhons = arrMetaPhones(word);
@@ -458,11 +455,11 @@ namespace FenleZa
                         if (cacheId == "") outWholeDict.Append(sep2);
                         else
                         {
-                            String[] possarray = new String[howmany];
+                            String[] bucket = new String[howmany];
                             if (!G_DictArray.ContainsKey(cacheId)) G_DictArray.Add(cacheId, new Dictionary<int, String[]>());
-                            Array.Copy(wordList, loop - howmany, possarray, 0, howmany);
+                            Array.Copy(wordList, loop - howmany, bucket, 0, howmany);
                             if (G_DictArray[cacheId].ContainsKey(DicIndex(fork[0]))) G_DictArray[cacheId].Remove(DicIndex(fork[0]));
-                            G_DictArray[cacheId].Add(DicIndex(fork[0]), possarray);
+                            G_DictArray[cacheId].Add(DicIndex(fork[0]), bucket);
                         }
                         howmany = 0;
                     }
@@ -485,23 +482,22 @@ namespace FenleZa
             // The final bucket has no following character change, so it is stored here.
             if (cacheId != "")
             {
-                String[] possarray2 = new String[howmany];
+                String[] bucket = new String[howmany];
                 if (!G_DictArray.ContainsKey(cacheId)) G_DictArray.Add(cacheId, new Dictionary<int, String[]>());
-                Array.Copy(wordList, loop - howmany, possarray2, 0, howmany);
+                Array.Copy(wordList, loop - howmany, bucket, 0, howmany);
                 if (G_DictArray[cacheId].ContainsKey(DicIndex(fork[0]))) G_DictArray[cacheId].Remove(DicIndex(fork[0]));
-                G_DictArray[cacheId].Add(DicIndex(fork[0]), possarray2);
+                G_DictArray[cacheId].Add(DicIndex(fork[0]), bucket);
             }
-            Dictionary<int, String[]> phoneticcodes = new Dictionary<int, String[]>();
             foreach (KeyValuePair<int, SortedDictionary<string,String>> kvp in PhoneArray )
             {
 
                 if (outPhonesDict.Length > 0 && cacheId == "") outPhonesDict.Append(sep2);
-                foreach (KeyValuePair<string, String> fff in kvp.Value)
+                foreach (KeyValuePair<string, String> entry in kvp.Value)
                 {
                     if (cacheId != "")
                     {
                         if (!G_METArray.ContainsKey(cacheId)) G_METArray.Add(cacheId, new Dictionary<int, Dictionary<string, string>>());
-                        char idx = fff.Key[0];
+                        char idx = entry.Key[0];
                         if (!G_METArray[cacheId].ContainsKey(DicIndex(idx)))
                         {
                             Dictionary<String, String> d = new Dictionary<string, string>(kvp.Value);
@@ -510,7 +506,7 @@ namespace FenleZa
                     }
                     else
                     {
-                        outPhonesDict.Append(fff.Key + "#" + fff.Value + "\r\n");
+                        outPhonesDict.Append(entry.Key + "#" + entry.Value + "\r\n");
                     }
                 }
 
@@ -532,14 +528,13 @@ namespace FenleZa
         {
             clear_CACHE();
             if (G_DictArray.ContainsKey(id)) return;
-            Object key = System.Web.HttpContext.Current.Application.Contents.Get("LIVESPELL_CACHE_DICT_" + id);
-            if (key != null)
+            Object cachedWords = System.Web.HttpContext.Current.Application.Contents.Get("LIVESPELL_CACHE_DICT_" + id);
+            if (cachedWords != null)
             {
-                Dictionary<int, String[]> DC = (Dictionary<int, String[]>)key;
-                G_DictArray.Add(id, DC);
-                Dictionary<int, Dictionary<String, String>> PC = (Dictionary<int, Dictionary<String, String>>)
+                G_DictArray.Add(id, (Dictionary<int, String[]>)cachedWords);
+                Dictionary<int, Dictionary<String, String>> cachedPhones = (Dictionary<int, Dictionary<String, String>>)
                System.Web.HttpContext.Current.Application.Contents.Get("LIVESPELL_CACHE_PHONES_" + id);
-                G_METArray.Add(id, PC);
+                G_METArray.Add(id, cachedPhones);
                 String pos = (String)System.Web.HttpContext.Current.Application.Contents.Get("LIVESPELL_CACHE_POS_" + id);
                 G_PosArray.Add(id, "$" + pos);
             }
@@ -548,50 +543,49 @@ namespace FenleZa
                 String sep1 = "\r\n==========================================\r\n";
                 // The pluses are escaped because this separator is used as a regular expression.
                 String sep2 = "\r\n\\+\\+\\+\\+\\+\\+\\+\\+\\+\r\n";
-                String[] AllSECt = System.Text.RegularExpressions.Regex.Split(strWholeDict, sep1);
-                String dictionary = "";
+                String[] sections = System.Text.RegularExpressions.Regex.Split(strWholeDict, sep1);
+                String dictionary = sections[0];
                 String metaphones = "";
-                String Possibilites = "";
-                dictionary = AllSECt[0];
-                if (AllSECt.Length > 1) metaphones = AllSECt[1];
-                if (AllSECt.Length > 2) Possibilites = AllSECt[2];
-                String[] WordsSECt = System.Text.RegularExpressions.Regex.Split(dictionary, sep2);
+                String possibilities = "";
+                if (sections.Length > 1) metaphones = sections[1];
+                if (sections.Length > 2) possibilities = sections[2];
+                String[] wordBuckets = System.Text.RegularExpressions.Regex.Split(dictionary, sep2);
                 G_DictArray.Add(id, new System.Collections.Generic.Dictionary<int, string[]>());
-                foreach (String WordsSECt2 in WordsSECt)
+                foreach (String bucket in wordBuckets)
                 {
-                    if (WordsSECt2.Length > 0)
+                    if (bucket.Length > 0)
                     {
-                        char idx = WordsSECt2[0];
+                        char idx = bucket[0];
                         int idxn = DicIndex(idx);
                         // Each bucket's first line starts with its key character, so the first
                         // character of the section picks the bucket.
-                        if (!G_DictArray[id].ContainsKey(idxn)) G_DictArray[id].Add(idxn, System.Text.RegularExpressions.Regex.Split(WordsSECt2, "\r\n"));
-                        else G_DictArray[id][idxn] = System.Text.RegularExpressions.Regex.Split(WordsSECt2, "\r\n");
+                        if (!G_DictArray[id].ContainsKey(idxn)) G_DictArray[id].Add(idxn, System.Text.RegularExpressions.Regex.Split(bucket, "\r\n"));
+                        else G_DictArray[id][idxn] = System.Text.RegularExpressions.Regex.Split(bucket, "\r\n");
                     }
                 }
-                String[] MetsSECt = System.Text.RegularExpressions.Regex.Split(metaphones, sep2);
+                String[] phoneticBuckets = System.Text.RegularExpressions.Regex.Split(metaphones, sep2);
                 Dictionary<String, String> txdict = new Dictionary<String, String>();
                 G_METArray.Add(id, new System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<String, String>>());
-                foreach (String xxx in MetsSECt)
+                foreach (String bucket in phoneticBuckets)
                 {
-                    String[] eaches = System.Text.RegularExpressions.Regex.Split(xxx, "\r\n");
+                    String[] lines = System.Text.RegularExpressions.Regex.Split(bucket, "\r\n");
                     
 
-                    foreach (String blocks in eaches) {
-                        String[] splits = blocks.Split(new Char[] { '#' });
+                    foreach (String line in lines) {
+                        String[] splits = line.Split(new Char[] { '#' });
                         if (splits.Length == 2) txdict.Add(splits[0], splits[1]);
                     }
-                    if (xxx.Length > 0)
+                    if (bucket.Length > 0)
                     {
-                        char idx = xxx[0];
+                        char idx = bucket[0];
                         int idxd = DicIndex(idx);
                         G_METArray[id].Add(idxd, txdict);
                     }
                 }
                 // The possibilities section is stored with a leading "$", matching the cached
                 // branch above.
-                if (Possibilites.Trim().Length > 0) G_PosArray.Add(id,  "$" + Possibilites.Trim());
-                System.Web.HttpContext.Current.Application.Contents.Set("LIVESPELL_CACHE_POS_" + id, Possibilites.Trim());
+                if (possibilities.Trim().Length > 0) G_PosArray.Add(id,  "$" + possibilities.Trim());
+                System.Web.HttpContext.Current.Application.Contents.Set("LIVESPELL_CACHE_POS_" + id, possibilities.Trim());
                 System.Web.HttpContext.Current.Application.Contents.Set("LIVESPELL_CACHE_DICT_" + id, G_DictArray[id]);
                 System.Web.HttpContext.Current.Application.Contents.Set("LIVESPELL_CACHE_PHONES_" + id, G_METArray[id]);
              
@@ -623,14 +617,12 @@ namespace FenleZa
             word = word.Replace('"', '\'');
             word = word.Replace('~', ' ');
             word = word.Replace('-', ' ');
-            word = word.Replace('-', ' ');
-            word = word.Replace('`', '\'');
             return word;
         }
         private String cleanPunctuation(String word)
         {
             StringBuilder newstring = new StringBuilder(word);
-            String[] tofind = { "`", "~", "`", "'", "-", "\"" };
+            String[] tofind = { "`", "~", "'", "-", "\"" };
             for (int i = 0; i < tofind.Length; i++)
             {
                 newstring.Replace(tofind[i], "");
@@ -681,8 +673,7 @@ namespace FenleZa
         public List<String> ListLiveDictionaries()
         {
 
-            Dictionary<String, Dictionary<int, String[]>>.KeyCollection Ks = G_DictArray.Keys;
-            List<String> outputs = new List<string>(Ks);
+            List<String> outputs = new List<string>(G_DictArray.Keys);
             outputs.Sort();
             return outputs;
         }
@@ -730,14 +721,14 @@ namespace FenleZa
         /// </summary>
         public void BuildCommonTypos(String[] CTEentries)
         {
-            foreach (String ete in CTEentries) {
-                String[] thing = System.Text.RegularExpressions.Regex.Split(ete, "-->");
-                if (thing.Length == 2) {
-                        String key =  thing[0].ToLower().Trim();
+            foreach (String entry in CTEentries) {
+                String[] parts = System.Text.RegularExpressions.Regex.Split(entry, "-->");
+                if (parts.Length == 2) {
+                        String key =  parts[0].ToLower().Trim();
                         if (!GCommonTypos.ContainsKey(key))
-                            GCommonTypos.Add(key, thing[1].Trim());
+                            GCommonTypos.Add(key, parts[1].Trim());
                         else
-                            GCommonTypos[key]= thing[1].Trim();
+                            GCommonTypos[key]= parts[1].Trim();
                 }
             }
         }
@@ -748,16 +739,16 @@ namespace FenleZa
         /// </summary>
         public void BuildEnforcedCorrections(String[] ECEentries)
         {
-            foreach (String ece in ECEentries)
+            foreach (String entry in ECEentries)
             {
-                String[] thing = System.Text.RegularExpressions.Regex.Split(ece, "-->");
-                if (thing.Length == 2)
+                String[] parts = System.Text.RegularExpressions.Regex.Split(entry, "-->");
+                if (parts.Length == 2)
                 {
-                    String[] things = System.Text.RegularExpressions.Regex.Split(thing[1],"\\|\\|");
-                    for (int i = 0; i < things.Length; i++) things[i] = things[i].Trim();
-                    String key = thing[0].ToLower().Trim();
+                    String[] corrections = System.Text.RegularExpressions.Regex.Split(parts[1],"\\|\\|");
+                    for (int i = 0; i < corrections.Length; i++) corrections[i] = corrections[i].Trim();
+                    String key = parts[0].ToLower().Trim();
                     if (!GEnforced.ContainsKey(key))
-                        GEnforced.Add(key, things);
+                        GEnforced.Add(key, corrections);
                     if (!GBanned.ContainsKey(key))
                         GBanned.Add(key, false);
                     else
@@ -850,7 +841,6 @@ namespace FenleZa
           
             double mindist = 100000;
             int n = -1;
-            int k = 0;
             foreach (String suggestion in suggestions)
             {
                 n++;
@@ -899,7 +889,6 @@ namespace FenleZa
                     }
                 }
                 Weights[n] = dist;
-                k++;
             }
             
             // The floor keeps the cut-off from collapsing when the best candidate is an exact or
@@ -916,16 +905,16 @@ namespace FenleZa
             
             Array.Sort(Weights, suggestions);
             int w = 0;
-            List<String> th = new List<String>();
+            List<String> kept = new List<String>();
             for (w = 0; w < Weights.Length; w++)
             {
                 if (w > maxTextDist) break;
                 if (Weights[w] > maxOfMinDist) break;
-                if(!th.Contains(suggestions[w]))
-                th.Add(suggestions[w]);
+                if(!kept.Contains(suggestions[w]))
+                kept.Add(suggestions[w]);
 
             }
-            return th.ToArray();
+            return kept.ToArray();
         }
 
         /// <summary>
@@ -978,10 +967,10 @@ namespace FenleZa
             {
                
                 
-                    int W = DicIndex(word[0]);
-                    if (kvp.Value.ContainsKey(W))
+                    int key = DicIndex(word[0]);
+                    if (kvp.Value.ContainsKey(key))
                     {
-                        String[] Words = kvp.Value[W];
+                        String[] Words = kvp.Value[key];
                         
                         int x = Array.BinarySearch(Words, word, new RawAsciiComparer());
                         
@@ -1047,7 +1036,7 @@ namespace FenleZa
         {
 
 
-            return word = char.ToLower(word[0]) + word.Substring(1);
+            return char.ToLower(word[0]) + word.Substring(1);
 
         }
         /// <summary>
@@ -1055,7 +1044,7 @@ namespace FenleZa
         /// </summary>
         private String Capitalise(String word)
         {
-            return word = char.ToUpper(word[0]) + word.Substring(1);
+            return char.ToUpper(word[0]) + word.Substring(1);
         }
         class RawAsciiComparer : IComparer<String>
         {
@@ -1133,7 +1122,7 @@ namespace FenleZa
             if (!unlocked) unlocked = LoadPro(LicenceKey);
             if (GBanned.ContainsKey(input.ToLower()) || GBanned.ContainsKey(input)) return false;
             if (input.IndexOf(' ') < 0) return SimpleSpell(input, ignoreCase);
-            String[] splitIt = (input).Split(new Char[] {' '});
+            String[] splitIt = input.Split(new Char[] {' '});
             foreach (String word in splitIt)
             {
                 if (GBanned.ContainsKey(word.ToLower())) return false;
@@ -1152,47 +1141,46 @@ namespace FenleZa
         {
 
             
-            String word = "";
+            String candidate = "";
             List<String> inputs = new List<String>();
 
             char[] ABC = "abcdefghijklmnopqrstuvwxyz 'ABCDEFGHIJKLMNOPQRSTUVWXYZ".ToCharArray();
             List<String> caseOptions = new List<String>();
             caseOptions.Add(w);
             if (w != DeCapitalise(w)) caseOptions.Add(DeCapitalise(w));
-            foreach (String Word in caseOptions.ToArray())
+            foreach (String option in caseOptions.ToArray())
             {
-                for (int k = 0; k < Word.Length; k++)
+                for (int k = 0; k < option.Length; k++)
                 {
                     if (k > 0)
                     {
                         // Drops the character at k - 1.
-                        word = Word.Substring(0, k - 1) + Word.Substring( k );
-                        inputs.Add(word.ToString().Trim());
+                        candidate = option.Substring(0, k - 1) + option.Substring( k );
+                        inputs.Add(candidate.Trim());
                     }
                     for (int q = 0; q < ABC.Length; q++)
                     {
-                        char oo = ABC[q];
+                        char letter = ABC[q];
                         // Only the first 28 characters (lower case, space and apostrophe) are used
                         // after position 0. Capitals are tried only at the start.
                         if (k == 0 || q < 28)
                         {
-                            word = Word;
-                            word = Word.Substring(0,k)+oo + Word.Substring( k+1 );
-                             inputs.Add(word.ToString().Trim());
-                            word = Word.Substring(0, k) + oo + Word.Substring(k);
-                            inputs.Add(word.ToString().Trim());
+                            candidate = option.Substring(0,k)+letter + option.Substring( k+1 );
+                             inputs.Add(candidate.Trim());
+                            candidate = option.Substring(0, k) + letter + option.Substring(k);
+                            inputs.Add(candidate.Trim());
                             // After inserting a space, adds a second space at each later split
                             // point, giving candidates of up to three words.
-                            if (oo == ' ' && k > 0)
+                            if (letter == ' ' && k > 0)
                             {
-                                for(int i = k + 2; i < Word.Length - 1; i++)
-                                    inputs.Add( (word.Substring(0, i) + " " + word.Substring( i)).Trim() );
+                                for(int i = k + 2; i < option.Length - 1; i++)
+                                    inputs.Add( (candidate.Substring(0, i) + " " + candidate.Substring( i)).Trim() );
                             }
                         }
-                        if (k == 0 && oo != ' ' && oo != '\'')
+                        if (k == 0 && letter != ' ' && letter != '\'')
                         {
-                            word = oo.ToString() + Word;
-                            inputs.Add(word.Trim());
+                            candidate = letter.ToString() + option;
+                            inputs.Add(candidate.Trim());
                         }
                         
                     }
@@ -1201,18 +1189,16 @@ namespace FenleZa
                     if (k > 0)
                     {
 
-                        char[] wordf1 = Word.ToCharArray();
-                        char[] word2f = Word.ToCharArray();
-                        char swardf = wordf1[k];
-                        wordf1[k] = word2f[k - 1];
-                        wordf1[k - 1] = word2f[k];
-                        String dicty = new String(wordf1);
-                        inputs.Add(dicty.Trim());
+                        // Swaps the characters at k - 1 and k.
+                        char[] swapped = option.ToCharArray();
+                        swapped[k] = option[k - 1];
+                        swapped[k - 1] = option[k];
+                        inputs.Add(new String(swapped).Trim());
                         
                     }
                     try
                     {
-                        inputs.Add(Word.Trim().Remove(k, 1));
+                        inputs.Add(option.Trim().Remove(k, 1));
                     }
                     catch (Exception)
                     {
@@ -1220,10 +1206,9 @@ namespace FenleZa
                     }
                 }
             }
-            String[] oouytr = inputs.ToArray();
-            oouytr = RemoveDuplicates(oouytr);
+            String[] candidates = RemoveDuplicates(inputs.ToArray());
             inputs.Clear();
-            for (int i = 0; i < oouytr.Length; i++) if (SpellCheckAndSpaces(oouytr[i], false)) inputs.Add(oouytr[i]);
+            for (int i = 0; i < candidates.Length; i++) if (SpellCheckAndSpaces(candidates[i], false)) inputs.Add(candidates[i]);
             return inputs;
         }
         /// <summary>
@@ -1233,25 +1218,25 @@ namespace FenleZa
         /// </summary>
         private String[] arrMetaPhones(String word)
         {
-            String MetaPhone = PhoneticCode(word);
-            int idx = DicIndex(MetaPhone[0]);
-            List<String> So = new List<string>();
-            foreach (KeyValuePair<String, Dictionary<int, Dictionary<String, String>>> Maaster in G_METArray)
+            String phoneticCode = PhoneticCode(word);
+            int idx = DicIndex(phoneticCode[0]);
+            List<String> found = new List<string>();
+            foreach (KeyValuePair<String, Dictionary<int, Dictionary<String, String>>> phones in G_METArray)
             {
-                if (Maaster.Value.ContainsKey(idx) && Maaster.Value[idx].ContainsKey(MetaPhone))
+                if (phones.Value.ContainsKey(idx) && phones.Value[idx].ContainsKey(phoneticCode))
                 {
 
-                    String[] bitsponse = Maaster.Value[idx][MetaPhone].Split(new Char[] { '|' });
-                    foreach (String obit in bitsponse)
+                    String[] positions = phones.Value[idx][phoneticCode].Split(new Char[] { '|' });
+                    foreach (String position in positions)
                     {
                         try
                         {
-                            int dyx = DicIndex(obit[0]);
-                            int pos = Convert.ToInt32(obit.Substring(1));
+                            int bucketKey = DicIndex(position[0]);
+                            int pos = Convert.ToInt32(position.Substring(1));
                             try
                             {
-                                String word_wither = G_DictArray[Maaster.Key][dyx][pos];
-                                if (!GBanned.ContainsKey(word_wither.ToLower())) So.Add(word_wither);
+                                String soundAlike = G_DictArray[phones.Key][bucketKey][pos];
+                                if (!GBanned.ContainsKey(soundAlike.ToLower())) found.Add(soundAlike);
                             }
                             catch (Exception) { }
                         }
@@ -1259,7 +1244,7 @@ namespace FenleZa
                      }
                 }
             }
-            return RemoveDuplicates(So.ToArray());
+            return RemoveDuplicates(found.ToArray());
         }
     }
 }

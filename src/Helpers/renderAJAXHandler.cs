@@ -131,9 +131,9 @@ namespace FenleZa.Helpers
 				c.LoadDictionary(dictNow);
 			}
 
-			char W_DELIM = (char) (int) 0x1;
-			char X_DELIM = (char) (int) 0x2;
-			char Y_DELIM = (char) (int) 0x5;
+			char W_DELIM = (char) 0x1;
+			char X_DELIM = (char) 0x2;
+			char Y_DELIM = (char) 0x5;
 
 			string join_W_DELIM = new string(W_DELIM, 1);
 			string join_X_DELIM = new string(X_DELIM, 1);
@@ -183,33 +183,31 @@ namespace FenleZa.Helpers
 
 			if (function == "WINSETUP")
 			{
-				string[] words2 = args.Split(W_DELIM);
+				string[] words = args.Split(W_DELIM);
 				
 				int maxsugs = 5;
-				string [] word_types = new string[words2.Length];
-				string [] spells = new string[words2.Length];
-				string [] suggs = new string[words2.Length];
+				string [] word_types = new string[words.Length];
+				string [] spells = new string[words.Length];
+				string [] suggs = new string[words.Length];
 
 				int suggs_added = 0, suggs_count = 0;
 
-				for (int i = 0; i < words2.Length; i++)
+				for (int i = 0; i < words.Length; i++)
 				{
 					word_types[i] = "-";
 
 					if (suggs_count < maxsugs + 1) suggs[i] = "";
 
-					spells[i] = (c.SpellCheckWord(words2[i]) == true ? "T" : "F");
+					spells[i] = (c.SpellCheckWord(words[i]) == true ? "T" : "F");
 
 					if (spells[i] == "F")
 					{
-						word_types[i] = c.ErrorTypeWord(words2[i]).ToString();
+						word_types[i] = c.ErrorTypeWord(words[i]).ToString();
 
 						if (suggs_count < maxsugs + 1)
 						{
 							suggs_count++;
-							string thisw = words2[i];
-
-							suggs[i] = String.Join(join_X_DELIM, c.Suggestions(words2[i]));			
+							suggs[i] = String.Join(join_X_DELIM, c.Suggestions(words[i]));			
 
 							suggs_added = i + 1;
 						}
@@ -243,12 +241,12 @@ namespace FenleZa.Helpers
 
 			if (function == "WINSUGGEST")
 			{
-				string[] words2 = args.Split(W_DELIM);
+				string[] words = args.Split(W_DELIM);
 
-				string [] suggs = new string[words2.Length];
+				string [] suggs = new string[words.Length];
 
-				for (int i = 0; i < words2.Length; i++)
-					suggs[i] = String.Join(join_X_DELIM, c.Suggestions(words2[i]));			
+				for (int i = 0; i < words.Length; i++)
+					suggs[i] = String.Join(join_X_DELIM, c.Suggestions(words[i]));			
 
 				SafeWrite("WINSUGGEST", r, s);			
 				SafeWrite(join_Y_DELIM, r, s);
@@ -260,19 +258,19 @@ namespace FenleZa.Helpers
 			if (function == "CTXSPELL") 
 			{
 				
-				string [] words2 = args.Split(W_DELIM);
+				string [] words = args.Split(W_DELIM);
 
-				string [] word_types = new string[words2.Length];
-				string [] spells = new string[words2.Length];
+				string [] word_types = new string[words.Length];
+				string [] spells = new string[words.Length];
 
-				for (int i = 0; i < words2.Length; i++)
+				for (int i = 0; i < words.Length; i++)
 				{
-					spells[i] = (c.SpellCheckWord(words2[i]) == true ? "T" : "F");
+					spells[i] = (c.SpellCheckWord(words[i]) == true ? "T" : "F");
 					word_types[i] = "-";
 
 					if (spells[i] == "F")
 					{
-						word_types[i] = c.ErrorTypeWord(words2[i]).ToString();
+						word_types[i] = c.ErrorTypeWord(words[i]).ToString();
 					}
 				}
 
@@ -333,19 +331,19 @@ namespace FenleZa.Helpers
 			{
 				string validWords = "T";
 									
-				string [] words2 = args.Split(W_DELIM);
+				string [] words = args.Split(W_DELIM);
 
 				c.CaseSensitive = (optionalArgs == "CASESENSITVE");
 
-				string [] suggs = new string[words2.Length];
-				string [] spells = new string[words2.Length];
+				string [] word_types = new string[words.Length];
+				string [] spells = new string[words.Length];
 
-				for (int i = 0; i < words2.Length; i++)
+				for (int i = 0; i < words.Length; i++)
 				{
-					spells[i] = (c.SpellCheckWord(words2[i]) == true ? "T" : "F");
+					spells[i] = (c.SpellCheckWord(words[i]) == true ? "T" : "F");
 					if (spells[i] == "F")
 					{
-						suggs[i] = c.ErrorTypeWord(words2[i]).ToString();
+						word_types[i] = c.ErrorTypeWord(words[i]).ToString();
 						validWords = "F";
 					}
 				}
@@ -356,9 +354,9 @@ namespace FenleZa.Helpers
 				SafeWrite(join_Y_DELIM, r, s);
 				SafeWrite(String.Join("", spells), r, s);
 				SafeWrite(join_Y_DELIM, r, s);
-				SafeWrite(String.Join(join_W_DELIM, suggs), r, s);
+				SafeWrite(String.Join(join_W_DELIM, word_types), r, s);
 				SafeWrite(join_Y_DELIM, r, s);
-				SafeWrite(String.Join(join_W_DELIM, words2), r, s);
+				SafeWrite(String.Join(join_W_DELIM, words), r, s);
 				SafeWrite(join_Y_DELIM, r, s);
 				SafeWrite(validWords, r, s);
 			}
@@ -366,27 +364,27 @@ namespace FenleZa.Helpers
 			if (function == "APISPELL" || function == "APISPELLARRAY")
 			{
 
-				string [] words2 = args.Split(W_DELIM);
+				string [] words = args.Split(W_DELIM);
 		
 				bool suggsRequired = (optionalArgs != "NOSUGGEST");
 
-				string [] suggs = new string[words2.Length];
-				string [] suggsDym = new string[words2.Length];
-				string [] spells = new string[words2.Length];
+				string [] word_types = new string[words.Length];
+				string [] suggs = new string[words.Length];
+				string [] spells = new string[words.Length];
 
-				for (int i = 0; i < words2.Length; i++)
+				for (int i = 0; i < words.Length; i++)
 				{
-					spells[i] = (c.SpellCheckWord(words2[i]) == true ? "T" : "F");
+					spells[i] = (c.SpellCheckWord(words[i]) == true ? "T" : "F");
 					if (spells[i] == "F")
 					{
-						suggs[i] = c.ErrorTypeWord(words2[i]).ToString();
+						word_types[i] = c.ErrorTypeWord(words[i]).ToString();
 						if (suggsRequired)
 						{
-							suggsDym[i] = String.Join(join_X_DELIM, c.Suggestions(words2[i]));
+							suggs[i] = String.Join(join_X_DELIM, c.Suggestions(words[i]));
 						}
 						else
 						{
-							suggsDym[i] = "";				
+							suggs[i] = "";				
 						}
 					}
 				}
@@ -397,11 +395,11 @@ namespace FenleZa.Helpers
 				SafeWrite(join_Y_DELIM, r, s);
 				SafeWrite(String.Join("", spells), r, s);
 				SafeWrite(join_Y_DELIM, r, s);
+				SafeWrite(String.Join(join_W_DELIM, word_types), r, s);
+				SafeWrite(join_Y_DELIM, r, s);
 				SafeWrite(String.Join(join_W_DELIM, suggs), r, s);
 				SafeWrite(join_Y_DELIM, r, s);
-				SafeWrite(String.Join(join_W_DELIM, suggsDym), r, s);
-				SafeWrite(join_Y_DELIM, r, s);
-				SafeWrite(String.Join(join_W_DELIM, words2), r, s);
+				SafeWrite(String.Join(join_W_DELIM, words), r, s);
 			}
 			if (function == "APIDYM")
 			{

@@ -11,20 +11,20 @@ namespace FenleZa
 		public override object EditValue(ITypeDescriptorContext context,
 			IServiceProvider provider, object value)
 		{
-			string cborig = (string)base.EditValue(context, provider, value);
+			string url = (string)base.EditValue(context, provider, value);
 			// On cancel the editor hands back the value itself, which is kept as it is.
-			if ((object)cborig == value) return value;
+			if ((object)url == value) return value;
 			
-			string tstCbOrig = cborig;
-			string[] coK = tstCbOrig.Split('/');
-			cborig = "";
-			for (int j = 0; j < coK.Length - 1; j++)
+			// Keeps the folder: everything up to and including the last "/".
+			string[] parts = url.Split('/');
+			string folder = "";
+			for (int j = 0; j < parts.Length - 1; j++)
 			{
-				cborig += coK[j];
-				cborig += "/";
+				folder += parts[j];
+				folder += "/";
 			}
 
-			return cborig;
+			return folder;
 		}
 
 		protected override string Caption 

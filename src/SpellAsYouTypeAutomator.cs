@@ -161,9 +161,8 @@ namespace FenleZa
             // Values under 200 ms are raised to 200, so 50 is stored as 200, while 888 and above
             // pass unchanged; there is no upper limit.
             set {
-                int nI = value;
-                if(nI<200) nI=200;
-                m_SpellInterval = nI;
+                if(value<200) value=200;
+                m_SpellInterval = value;
             }
         }
 
@@ -334,7 +333,7 @@ namespace FenleZa
             string Jsdefer = DeferScripts ? "defer='defer'" : "";
             // The whole body sits in try/catch so that a missing script file or a failed
             // constructor is swallowed in the browser instead of halting other page script.
-            string b = "<script type='text/javascript' " + Jsdefer + " >try{";//we wrap in try here to prevent a fatal exception in the object not being instantiated if the scripts are not found.  failled scripts should not break browser operation.
+            string b = "<script type='text/javascript' " + Jsdefer + " >try{";
             b += "var  " + Jsid + "= new LiveSpellInstance();";
             b = b + Jsid + ".isNetSpell=true;";
             if (BypassAuthentication) b = b + Jsid + ".BypassAuthentication = true;";
@@ -375,8 +374,7 @@ namespace FenleZa
 
             // The added literal has no text; RenderChildren then writes the child controls before
             // the base WebControl tag.
-            System.Web.UI.LiteralControl l = new System.Web.UI.LiteralControl();
-            this.Controls.Add(l);
+            this.Controls.Add(new System.Web.UI.LiteralControl());
 
             this.RenderChildren(writer);
             base.Render(writer);

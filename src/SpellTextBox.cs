@@ -237,10 +237,9 @@ namespace FenleZa
 			{
 				// Values below 200 are raised to 200. For example, 50 is stored as 200, while 1000
 				// stays 1000.
-				int val = value;
-				if(val<200)
-					val=200;
-				m_SpellInterval = val;
+				if(value<200)
+					value=200;
+				m_SpellInterval = value;
 			}
 		}
 
@@ -497,7 +496,7 @@ namespace FenleZa
 				// Copies MaxLength onto the element from script, because a multi-line TextBox does
 				// not render a maxlength attribute itself.
 				if(MaxLength > 0)
-					st += "try{document.getElementById('" + this.ClientID.ToString() + "').setAttribute('maxlength'," + this.MaxLength + ");}catch(e){}";
+					st += "try{document.getElementById('" + this.ClientID + "').setAttribute('maxlength'," + this.MaxLength + ");}catch(e){}";
 
 				st += id + ".ActivateAsYouTypeOnLoad();";
 				st += "}catch(e){}</script>";
@@ -508,8 +507,7 @@ namespace FenleZa
 			}
 	
 			// An empty literal is added on each render, so RenderChildren writes nothing visible.
-			LiteralControl litControlSpellCheckButton = new LiteralControl();			
-			Controls.Add(litControlSpellCheckButton);
+			Controls.Add(new LiteralControl());
 			base.RenderChildren(writer);
 			base.Render(writer);
 

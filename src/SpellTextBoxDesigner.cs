@@ -97,17 +97,17 @@ namespace FenleZa
 
 		private void ShowWebsiteManual()
 		{
-			System.Diagnostics.Process.Start("http://www.vendor.example/Manual");
+			System.Diagnostics.Process.Start(SpellHelper.DocumentationLink);
 		}
 
 		private void ShowWebsiteTutorials()
 		{
-			System.Diagnostics.Process.Start("http://www.vendor.example/Examples");
+			System.Diagnostics.Process.Start(SpellHelper.DemosLink);
 		}
 		
 		private void ShowWebsiteContact()
 		{
-			System.Diagnostics.Process.Start("http://www.vendor.example/Special:Contact");
+			System.Diagnostics.Process.Start(SpellHelper.ContactLink);
 		}
 
 		public override DesignerActionItemCollection GetSortedActionItems()

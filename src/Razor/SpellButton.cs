@@ -36,9 +36,7 @@ public string RollOverImage = "";
 		/// </summary>
 		private string GetString(HtmlTextWriter writer)
 		{
-		    StringWriter sw = (StringWriter)writer.InnerWriter;
-			StringBuilder sb = sw.GetStringBuilder();
-			return sb.ToString();
+			return ((StringWriter)writer.InnerWriter).GetStringBuilder().ToString();
 		}
 
 
@@ -108,8 +106,7 @@ public string RollOverImage = "";
 		private string drawButton(string instanceId,string Text,string Class,string Style,string Image,string RollOverImage)
 		{
 			
-			StringWriter cstringWriter = new StringWriter();
-			HtmlTextWriter writer = new HtmlTextWriter(cstringWriter);
+			HtmlTextWriter writer = new HtmlTextWriter(new StringWriter());
 
 
 			if (ButtonType == SpellButtonType.Button) 
@@ -180,8 +177,7 @@ public string RollOverImage = "";
 				writer.RenderBeginTag(HtmlTextWriterTag.Img);
 				writer.RenderEndTag();
 			}
-			string cs = GetString(writer);
-			return cs;
+			return GetString(writer);
 		}
 	}
 }

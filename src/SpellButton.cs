@@ -401,11 +401,7 @@ namespace FenleZa
 		/// <returns></returns>
 		private String scriptinclude()
 		{
-			string InstanceId = "";
-
-			{
-                InstanceId = "FenleZa__" + this.ClientID.Replace('.','_');
-			}
+			string InstanceId = "FenleZa__" + this.ClientID.Replace('.','_');
 
 			String returnValue = "";
 
@@ -651,9 +647,7 @@ namespace FenleZa
 				// wins. The writes go into the control's Style and stay there.
 				if(Style["cursor"]==null)	{Style["cursor"] = "pointer";}
 				if(Style["border"]==null)	{Style["border"] = "0";}
-				string installationURI  ="";
-	
-				installationURI= this.InstallationPath;
+				string installationURI = this.InstallationPath;
 				// This appends a missing trailing slash, so "~/FenleZaInclude" becomes
 				// "~/FenleZaInclude/". For an empty path LastIndexOf gives -1, which equals Length
 				// - 1, so nothing is appended. ResolveClientUrl then makes the path usable from

@@ -441,16 +441,16 @@ namespace FenleZa
             StringBuilder outWholeDict = new StringBuilder();
             StringBuilder outPhonesDict = new StringBuilder();
             Dictionary<int, SortedDictionary<String, String>> PhoneArray = new Dictionary<int, SortedDictionary<string, string>>();
-            String fork = "#";
+            String bucketChar = "#";
             int howmany = 0;
             int loop = 0;
             foreach (string word in wordList)
             {
                 // A bucket is emitted when the first character changes. It holds the last howmany
                 // words, which end at position loop.
-                if (fork != "#")
+                if (bucketChar != "#")
                 {
-                    if (fork != word[0].ToString())
+                    if (bucketChar != word[0].ToString())
                     {
                         if (cacheId == "") outWholeDict.Append(sep2);
                         else
@@ -458,8 +458,8 @@ namespace FenleZa
                             String[] bucket = new String[howmany];
                             if (!G_DictArray.ContainsKey(cacheId)) G_DictArray.Add(cacheId, new Dictionary<int, String[]>());
                             Array.Copy(wordList, loop - howmany, bucket, 0, howmany);
-                            if (G_DictArray[cacheId].ContainsKey(DicIndex(fork[0]))) G_DictArray[cacheId].Remove(DicIndex(fork[0]));
-                            G_DictArray[cacheId].Add(DicIndex(fork[0]), bucket);
+                            if (G_DictArray[cacheId].ContainsKey(DicIndex(bucketChar[0]))) G_DictArray[cacheId].Remove(DicIndex(bucketChar[0]));
+                            G_DictArray[cacheId].Add(DicIndex(bucketChar[0]), bucket);
                         }
                         howmany = 0;
                     }
@@ -475,7 +475,7 @@ namespace FenleZa
                 if (!PhoneArray[pcn].ContainsKey(phoneticCode)) PhoneArray[pcn].Add(phoneticCode,pos);
                 else
                 PhoneArray[pcn][phoneticCode] += "|" + pos;
-                fork = word[0].ToString();
+                bucketChar = word[0].ToString();
                 howmany++;
                 loop++;
             }
@@ -485,8 +485,8 @@ namespace FenleZa
                 String[] bucket = new String[howmany];
                 if (!G_DictArray.ContainsKey(cacheId)) G_DictArray.Add(cacheId, new Dictionary<int, String[]>());
                 Array.Copy(wordList, loop - howmany, bucket, 0, howmany);
-                if (G_DictArray[cacheId].ContainsKey(DicIndex(fork[0]))) G_DictArray[cacheId].Remove(DicIndex(fork[0]));
-                G_DictArray[cacheId].Add(DicIndex(fork[0]), bucket);
+                if (G_DictArray[cacheId].ContainsKey(DicIndex(bucketChar[0]))) G_DictArray[cacheId].Remove(DicIndex(bucketChar[0]));
+                G_DictArray[cacheId].Add(DicIndex(bucketChar[0]), bucket);
             }
             foreach (KeyValuePair<int, SortedDictionary<string,String>> kvp in PhoneArray )
             {
@@ -847,7 +847,7 @@ namespace FenleZa
                 double dist = 1000;
                 if (!GBanned.ContainsKey(suggestion.ToLower()))
                 {
-                    int usePhonePos = 0;
+                    int length = 0;
                     dist = LevenstienDistance(word, suggestion);
                     
                     if (dist < 5)
@@ -872,9 +872,9 @@ namespace FenleZa
                                         // Earlier entries in the possibilities list get a larger
                                         // bonus, up to 0.6, because the bonus is 0.6 * ((length -
                                         // mt) / length)^2.
-                                        usePhonePos = POSs.Value.Length;
-                                        double madist = 0.6 * Math.Pow((double)(usePhonePos - mt) / usePhonePos, 2.0);
-                                        dist -= madist;
+                                        length = POSs.Value.Length;
+                                        double bonus = 0.6 * Math.Pow((double)(length - mt) / length, 2.0);
+                                        dist -= bonus;
                                     }
                                 }
                             }

@@ -104,23 +104,23 @@ namespace FenleZa
 			// Each comma-separated entry is resolved separately. Empty entries such as the middle
 			// of "a,,b" are looked up as "" and, if not found, kept as empty strings in the
 			// output.
-			string[] arrbuff = ctrls.Split(',');
+			string[] ids = ctrls.Split(',');
 
-			List<string> arrnew = new List<string>();
-			foreach (string a in arrbuff)
+			List<string> clientIds = new List<string>();
+			foreach (string a in ids)
 			{
 				string id = a.Trim();
-				Control mpctrl = FindControlAnyWhere(id, page, me);
-				if (mpctrl != null)
+				Control found = FindControlAnyWhere(id, page, me);
+				if (found != null)
 				{
-					arrnew.Add(mpctrl.ClientID);
+					clientIds.Add(found.ClientID);
 				}
 				else
 				{
-					arrnew.Add(id);
+					clientIds.Add(id);
 				}
 			}
-			return String.Join(",", arrnew.ToArray());
+			return String.Join(",", clientIds.ToArray());
 		}
 		
 		/// <summary>
